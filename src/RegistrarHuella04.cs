@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Globalization;
 using System.Resources;
 using NITGEN.SDK.NBioBSP;
@@ -221,7 +222,7 @@ namespace TalsaNix
         /// <param name="serviceName"></param>
         /// <param name="endPoint"></param>
         /// <returns></returns>
-        private static string performSOAPOperation(string message, string serviceName, string endPoint)
+        internal static string performSOAPOperation(string message, string serviceName, string endPoint)
         {
             // The endpoint must be an absolute URI, otherwise Create throws. registrarHuella
             // catches that and returns false.
@@ -272,7 +273,7 @@ namespace TalsaNix
             try
             {
                 // Establecemos los parámetros de la llamada
-                string endpoint = @"https://ws-server.example/ws/indexEDriver.php"; // Endpoint real
+                string endpoint = ConfigurationManager.AppSettings["urlRegistro"];
                 string xsltPath = @"checkWS.xsl";
 
                 // Generamos la cabecera en SOAP con los datos correctos
@@ -535,7 +536,7 @@ namespace TalsaNix
             this.resultadoCaptura.ForeColor = System.Drawing.Color.Green;
             this.resultadoCaptura.Location = new System.Drawing.Point(12, 396);
             this.resultadoCaptura.Name = "resultadoCaptura";
-            this.resultadoCaptura.Size = new System.Drawing.Size(636, 13);
+            this.resultadoCaptura.Size = new System.Drawing.Size(636, 16);
             this.resultadoCaptura.TabIndex = 37;
             this.resultadoCaptura.Text = "                                                                                 " +
     "                       ";

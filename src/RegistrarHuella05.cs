@@ -1,5 +1,6 @@
 using NITGEN.SDK.NBioBSP;
 using System;
+using System.Configuration;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
@@ -74,7 +75,7 @@ namespace TalsaNix
                 this.resultadoCaptura.Text = _rm.GetString("txtServerConnecting",_culture);
                 this.resultadoCaptura.ForeColor = System.Drawing.Color.Black;
 
-                string endPoint = "http://registro.example/ws/indexEDriver.php";
+                string endPoint = ConfigurationManager.AppSettings["urlRegistro"];
                 string xsltWS = "checkWS.xsl"; 
                 
                 string message = buildSOAPMessage(createRegisterFingerprint(), xsltWS); 
@@ -113,7 +114,7 @@ namespace TalsaNix
         public void validateFingerprints()
         {
             log.Write("Comenzando proceso de auto validación de huellas");
-            string endPoint = "http://validacion.example/fpdatabase/FPDatabase.asmx";
+            string endPoint = ConfigurationManager.AppSettings["urlValidacion"];
             string message, member_code, responseWS;
             int res = 0;
 
