@@ -100,13 +100,13 @@ namespace TalsaNix
             uint res = m_NSearch.AddFIR(segundaHuella, 2,
                 out fpInfo);
 
-            // If AddFIR fails, the search database stays empty and every identify will fail. The
-            // user only sees the initialization error.
+            // If AddFIR fails, the search database stays empty and every identify would fail, so
+            // the user sees the initialization error and capturing stays disabled.
             if (res != NBioAPI.Error.NONE)
             {
                 resultadoCaptura.Text = _rm.GetString("initializationError", _culture);
                 resultadoCaptura.ForeColor = System.Drawing.Color.Red;
-                capturarButton.Enabled = true;
+                capturarButton.Enabled = false;
             }
         }
         /// <summary>
@@ -293,9 +293,9 @@ namespace TalsaNix
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                log.Write("Error al registrar la huella: " + ex.Message);
             }
 
             return registrada;

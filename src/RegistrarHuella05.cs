@@ -53,7 +53,6 @@ namespace TalsaNix
 
         private void RegistrarHuella05_Load(object sender, EventArgs e)
         {
-            CheckForIllegalCrossThreadCalls = false;
             this.BeginInvoke(new DoWorkDelegate(DoWorkMethod));
         }
 
@@ -71,9 +70,12 @@ namespace TalsaNix
             {
                 stopW.Reset();
                 stopW.Start();
-                this.res01.Text = _rm.GetString("txtConnecting", _culture);
-                this.resultadoCaptura.Text = _rm.GetString("txtServerConnecting",_culture);
-                this.resultadoCaptura.ForeColor = System.Drawing.Color.Black;
+                actualizarPantalla(delegate
+                {
+                    this.res01.Text = _rm.GetString("txtConnecting", _culture);
+                    this.resultadoCaptura.Text = _rm.GetString("txtServerConnecting",_culture);
+                    this.resultadoCaptura.ForeColor = System.Drawing.Color.Black;
+                });
 
                 string endPoint = ConfigurationManager.AppSettings["urlRegistro"];
                 string xsltWS = "checkWS.xsl"; 
@@ -89,19 +91,45 @@ namespace TalsaNix
 
                 if (resCode == "0")
                 {
-                    this.res02.Text = _rm.GetString("txtOK", _culture);
-                    this.res02.ForeColor = System.Drawing.Color.Green;
+                    actualizarPantalla(delegate
+                    {
+                        this.res02.Text = _rm.GetString("txtOK", _culture);
+                        this.res02.ForeColor = System.Drawing.Color.Green;
+                    });
                     validateFingerprints();
                     registrarCorrecto = true;
                     
                 }
                 else
                 {
-                    this.res02.Text = _rm.GetString("txtError", _culture);
-                    this.res02.ForeColor = System.Drawing.Color.Red;
+                    actualizarPantalla(delegate
+                    {
+                        this.res02.Text = _rm.GetString("txtError", _culture);
+                        this.res02.ForeColor = System.Drawing.Color.Red;
+                    });
                 }
             } 
             catch(Exception e)
+            {
+                log.Write("Error en el proceso de registro: " + e.Message);
+                actualizarPantalla(delegate
+                {
+                    this.resultadoCaptura.Text = _rm.GetString("txtErrorProcess", _culture);
+                    this.resultadoCaptura.ForeColor = System.Drawing.Color.Red;
+                });
+            }
+        }
+
+        /// <summary>
+        /// Actualiza los controles desde el hilo de la pantalla. Si la pantalla ya se ha cerrado no queda nada que mostrar
+        /// </summary>
+        private void actualizarPantalla(DoWorkDelegate cambios)
+        {
+            try
+            {
+                this.Invoke(cambios);
+            }
+            catch (InvalidOperationException)
             {
             }
         }
@@ -118,9 +146,12 @@ namespace TalsaNix
             string message, member_code, responseWS;
             int res = 0;
 
-            this.res03.Text = _rm.GetString("txtValidating", _culture);
-            this.resultadoCaptura.Text = _rm.GetString("txtValdatengPrints", _culture);
-            this.resultadoCaptura.ForeColor = System.Drawing.Color.Black;
+            actualizarPantalla(delegate
+            {
+                this.res03.Text = _rm.GetString("txtValidating", _culture);
+                this.resultadoCaptura.Text = _rm.GetString("txtValdatengPrints", _culture);
+                this.resultadoCaptura.ForeColor = System.Drawing.Color.Black;
+            });
             message = createRequestWSValidation(_fingerprint1);
 
             log.Write("Request huella 1 enviado");
@@ -132,21 +163,30 @@ namespace TalsaNix
             log.Write("Respuesta del servidor: " + responseWS);
             string idValidado = getElement(responseWS, "student_id");
 
-            if (idValidado == "-1")
+            if (idValidado == "-1" || idValidado == "" || idValidado == "false")
             {
                 log.Write("Huella no validada!");
-                this.res03.Text = _rm.GetString("txtNotFound", _culture);
+                actualizarPantalla(delegate
+                {
+                    this.res03.Text = _rm.GetString("txtNotFound", _culture);
+                });
             }
             else
             {
                 log.Write("Huella validada!");
                 member_code = getElement(responseWS, "student_code");
-                this.res03.Text = _rm.GetString("txtOK", _culture) + " [" + member_code + "]";
-                this.res03.ForeColor = System.Drawing.Color.Green;
+                actualizarPantalla(delegate
+                {
+                    this.res03.Text = _rm.GetString("txtOK", _culture) + " [" + member_code + "]";
+                    this.res03.ForeColor = System.Drawing.Color.Green;
+                });
                 res += 1;
             }
 
-            this.res04.Text = _rm.GetString("txtValidating", _culture);
+            actualizarPantalla(delegate
+            {
+                this.res04.Text = _rm.GetString("txtValidating", _culture);
+            });
             message = createRequestWSValidation(_fingerprint2);
 
             log.Write("Request huella 2 enviado");
@@ -158,17 +198,23 @@ namespace TalsaNix
             log.Write("Respuesta del servidor: " + responseWS);
             idValidado = getElement(responseWS, "student_id");
 
-            if (idValidado == "-1")
+            if (idValidado == "-1" || idValidado == "" || idValidado == "false")
             {
                 log.Write("Huella no validada!");
-                this.res04.Text = _rm.GetString("txtNotFound", _culture);
+                actualizarPantalla(delegate
+                {
+                    this.res04.Text = _rm.GetString("txtNotFound", _culture);
+                });
             }
             else
             {
                 log.Write("Huella validada!");
                 member_code = getElement(responseWS, "student_code");
-                this.res04.Text = _rm.GetString("txtOK", _culture) + " [" + member_code + "]";
-                this.res04.ForeColor = System.Drawing.Color.Green;
+                actualizarPantalla(delegate
+                {
+                    this.res04.Text = _rm.GetString("txtOK", _culture) + " [" + member_code + "]";
+                    this.res04.ForeColor = System.Drawing.Color.Green;
+                });
                 res += 1;
             }
 
@@ -176,14 +222,20 @@ namespace TalsaNix
             {
                 processCompletedOk = true;
                 log.Write("Huellas registradas correctamente");
-                this.resultadoCaptura.Text = _rm.GetString("txtRegisteredOK", _culture);
-                this.resultadoCaptura.ForeColor = System.Drawing.Color.Green;
+                actualizarPantalla(delegate
+                {
+                    this.resultadoCaptura.Text = _rm.GetString("txtRegisteredOK", _culture);
+                    this.resultadoCaptura.ForeColor = System.Drawing.Color.Green;
+                });
             }
             else
             {
                 log.Write("Se ha producido un error en el proceso. Por favor vuelve a intentarlo");
-                this.resultadoCaptura.Text = _rm.GetString("txtErrorProcess", _culture);
-                this.resultadoCaptura.ForeColor = System.Drawing.Color.Red;
+                actualizarPantalla(delegate
+                {
+                    this.resultadoCaptura.Text = _rm.GetString("txtErrorProcess", _culture);
+                    this.resultadoCaptura.ForeColor = System.Drawing.Color.Red;
+                });
             }
         }
         public static string getElement(string message, string campo)
@@ -247,43 +299,58 @@ namespace TalsaNix
             catch (Exception e)
             {
                 log.Write("Error de conexión con el servidor: " + e.Message);
-                this.resultadoCaptura.Text = _rm.GetString("txtConnectionError", _culture);
+                actualizarPantalla(delegate
+                {
+                    this.resultadoCaptura.Text = _rm.GetString("txtConnectionError", _culture);
+                });
             }
 
             try
             {
                 if (res == null || res.StatusCode != HttpStatusCode.OK)
                 {
-                    this.res01.Text = _rm.GetString("txtError", _culture);
-                    this.res01.ForeColor = System.Drawing.Color.Red;
-                    this.resultadoCaptura.Text = _rm.GetString("txtConnectionError", _culture);
-                    this.resultadoCaptura.ForeColor = System.Drawing.Color.Red;
+                    actualizarPantalla(delegate
+                    {
+                        this.res01.Text = _rm.GetString("txtError", _culture);
+                        this.res01.ForeColor = System.Drawing.Color.Red;
+                        this.resultadoCaptura.Text = _rm.GetString("txtConnectionError", _culture);
+                        this.resultadoCaptura.ForeColor = System.Drawing.Color.Red;
+                    });
                 }
                 else
                 {
                     stopW.Stop();
 
-                    this.res01.Text = _rm.GetString("txtOK", _culture);
-                    this.res01.ForeColor = System.Drawing.Color.Green;
-
-                    if (this.res02.Text != _rm.GetString("txtOK", _culture))
+                    actualizarPantalla(delegate
                     {
-                        this.res02.Text = _rm.GetString("txtDoingRegistration", _culture);
-                        this.resultadoCaptura.Text = _rm.GetString("txtRegistrationPrints", _culture);
-                        this.resultadoCaptura.ForeColor = System.Drawing.Color.Black;
-                    }
+                        this.res01.Text = _rm.GetString("txtOK", _culture);
+                        this.res01.ForeColor = System.Drawing.Color.Green;
+
+                        if (this.res02.Text != _rm.GetString("txtOK", _culture))
+                        {
+                            this.res02.Text = _rm.GetString("txtDoingRegistration", _culture);
+                            this.resultadoCaptura.Text = _rm.GetString("txtRegistrationPrints", _culture);
+                            this.resultadoCaptura.ForeColor = System.Drawing.Color.Black;
+                        }
+                    });
                 }
 
-                Stream returnValue = res.GetResponseStream();
-                using (StreamReader stmr = new StreamReader(returnValue))
+                if (res != null)
                 {
-                    respuesta = stmr.ReadToEnd();
+                    Stream returnValue = res.GetResponseStream();
+                    using (StreamReader stmr = new StreamReader(returnValue))
+                    {
+                        respuesta = stmr.ReadToEnd();
+                    }
                 }
             }
             catch (Exception e)
             {
                 log.Write("Error de conexión con el servidor: " + e.Message);
-                this.resultadoCaptura.Text = _rm.GetString("txtConnectionError", _culture);
+                actualizarPantalla(delegate
+                {
+                    this.resultadoCaptura.Text = _rm.GetString("txtConnectionError", _culture);
+                });
             }
 
             return respuesta;

@@ -79,6 +79,16 @@ public class PantallasTests : IClassFixture<ServidorFixture>, IDisposable
         return (RegistrarHuella04)Campo<Panel>(principal, "panelPantallas").Controls[0];
     }
 
+    private RegistrarHuella05 AbrirPaso5(int member_id)
+    {
+        principal.Show();
+        RegistrarHuella05 paso5 = new RegistrarHuella05(CultureInfo.CurrentUICulture, rm, principal, member_id, "uno", "dos");
+        paso5.TopLevel = false;
+        Campo<Panel>(principal, "panelPantallas").Controls.Add(paso5);
+        paso5.Show();
+        return paso5;
+    }
+
     [Fact]
     public void Principal_carga_los_usuarios_del_servidor()
     {
@@ -149,12 +159,17 @@ public class PantallasTests : IClassFixture<ServidorFixture>, IDisposable
         RegistrarHuella05 paso5 = Campo<RegistrarHuella05>(principal, "pantallaRegistro05");
         Assert.Same(Campo<Panel>(principal, "panelPantallas"), paso5.Parent);
         Assert.False(paso4.Visible);
+        int hilo = Thread.CurrentThread.ManagedThreadId;
+        bool otroHilo = false;
+        foreach (string nombre in new[] { "res02", "res03", "res04", "resultadoCaptura" })
+            Campo<Label>(paso5, nombre).TextChanged += (s, e) => otroHilo |= Thread.CurrentThread.ManagedThreadId != hilo;
 
         Esperar(() => Etiqueta(paso5, "resultadoCaptura") == Texto("txtRegisteredOK"));
         Assert.Equal(Texto("txtRegisteredOK"), Etiqueta(paso5, "resultadoCaptura"));
         Assert.Equal(Texto("txtOK"), Etiqueta(paso5, "res02"));
         Assert.Equal(Texto("txtOK") + " [A001]", Etiqueta(paso5, "res03"));
         Assert.Equal(Texto("txtOK") + " [A001]", Etiqueta(paso5, "res04"));
+        Assert.False(otroHilo);
 
         Pulsar(paso5, "closeButton");
         Assert.True(paso5.IsDisposed);
@@ -163,11 +178,7 @@ public class PantallasTests : IClassFixture<ServidorFixture>, IDisposable
     [Fact]
     public void Paso5_de_un_usuario_desconocido_no_registra()
     {
-        principal.Show();
-        RegistrarHuella05 paso5 = new RegistrarHuella05(CultureInfo.CurrentUICulture, rm, principal, 999, "uno", "dos");
-        paso5.TopLevel = false;
-        Campo<Panel>(principal, "panelPantallas").Controls.Add(paso5);
-        paso5.Show();
+        RegistrarHuella05 paso5 = AbrirPaso5(999);
         Esperar(() => Etiqueta(paso5, "res02") == Texto("txtError"));
         Assert.Equal(Texto("txtError"), Etiqueta(paso5, "res02"));
         Assert.Equal(Texto("txtOK"), Etiqueta(paso5, "res01"));
@@ -197,6 +208,29 @@ public class PantallasTests : IClassFixture<ServidorFixture>, IDisposable
         finally
         {
             servidor.Servidor = ServidorFixture.Iniciar();
+        }
+
+        // El servicio de validación no responde: el registro se hace, pero ninguna huella se da por validada
+        HttpListener validacion = new HttpListener();
+        validacion.Prefixes.Add("http://127.0.0.1:8731/fpdatabase/");
+        validacion.Start();
+        new Thread(() =>
+        {
+            try { while (true) { HttpListenerContext ctx = validacion.GetContext(); ctx.Response.StatusCode = 503; ctx.Response.Close(); } }
+            catch (Exception) { }
+        }) { IsBackground = true }.Start();
+        try
+        {
+            RegistrarHuella05 sinValidacion = AbrirPaso5(2);
+            Esperar(() => Etiqueta(sinValidacion, "resultadoCaptura") == Texto("txtErrorProcess"));
+            Assert.Equal(Texto("txtOK"), Etiqueta(sinValidacion, "res02"));
+            Assert.Equal(Texto("txtNotFound"), Etiqueta(sinValidacion, "res03"));
+            Assert.Equal(Texto("txtNotFound"), Etiqueta(sinValidacion, "res04"));
+            Assert.Equal(Texto("txtErrorProcess"), Etiqueta(sinValidacion, "resultadoCaptura"));
+        }
+        finally
+        {
+            validacion.Close();
         }
     }
 
