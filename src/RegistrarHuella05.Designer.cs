@@ -55,7 +55,7 @@ namespace TalsaNix
             this.closeButton.TabIndex = 43;
             this.closeButton.Text = "Cerrar";
             this.closeButton.UseVisualStyleBackColor = true;
-            this.closeButton.Click += new System.EventHandler(this.capturarButton_Click);
+            this.closeButton.Click += new System.EventHandler(this.closeButton_Click);
             // 
             // resultadoCaptura
             // 

@@ -418,7 +418,7 @@ namespace TalsaNix
 
         }
 
-        private void capturarButton_Click(object sender, EventArgs e)
+        private void closeButton_Click(object sender, EventArgs e)
         {
             log.Write("Action: el usuario ha pulsado en el botón cerrar");
             Dispose();
