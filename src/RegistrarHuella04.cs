@@ -91,7 +91,7 @@ namespace TalsaNix
             resultadoCaptura.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 
             // Iniciamos el motor de huellas
-            uint ret = m_NSearch.InitEngine();
+            m_NSearch.InitEngine();
 
             // Realizamos una limpieza de la bbdd
             m_NSearch.ClearDB();
@@ -122,7 +122,7 @@ namespace TalsaNix
 
             // Creamos una instancia para la pantalla 5
             RegistrarHuella05 frmRH05 = new RegistrarHuella05(_culture, _rm, _principal,
-                Convert.ToInt32(_member_id), primeraHuella.TextFIR, segundaHuella.TextFIR);
+                _member_id, primeraHuella.TextFIR, segundaHuella.TextFIR);
 
             // Mostramos el formulario en el mismo control del mensaje de bienvenida inicial
             frmRH05.TopLevel = false;
@@ -166,7 +166,7 @@ namespace TalsaNix
                     for (int i = 0; i < bytes.Length; i++)
                     {
                         byte[] pal = new byte[] { bytes[i], 0 };
-                        result += System.BitConverter.ToChar(pal, 0).ToString();
+                        result += System.BitConverter.ToChar(pal, 0);
                     }
                     // This swaps a literal "utf-16" declaration for the target encoding. The
                     // envelope from createRegisterFingerprint already declares UTF-8, so there
@@ -205,7 +205,7 @@ namespace TalsaNix
                 "<SOAP-ENV:Body>" +
                 "<ns1:registerUser>" +
                     "<registerUser xsi:type=\"ns1:registerUser\">" +
-                        "<USER_ID xsi:type=\"xsd:int\">" + Convert.ToInt32(_member_id).ToString() + "</USER_ID>" +
+                        "<USER_ID xsi:type=\"xsd:int\">" + _member_id.ToString() + "</USER_ID>" +
                         "<FINGERPRINT xsi:type=\"xsd:string\">" + primeraHuella.TextFIR + "</FINGERPRINT>" +
                         "<FINGERPRINT2 xsi:type=\"xsd:string\">" + segundaHuella.TextFIR + "</FINGERPRINT2>" +
                     "</registerUser>" +
@@ -354,10 +354,9 @@ namespace TalsaNix
                     (NBioAPI.Type.WINDOW_CALLBACK_PARAM_EX)System.Runtime.InteropServices.Marshal.PtrToStructure(
                         cbParam0.ParamEx, typeof(NBioAPI.Type.WINDOW_CALLBACK_PARAM_EX));
 
-            String strVal = cbParam0.Quality.ToString();
             // The quality is stored for the check after Capture returns, because the callback runs
             // during the capture.
-            calidadCaptura = Convert.ToUInt16(strVal);
+            calidadCaptura = cbParam0.Quality;
 
             return NBioAPI.Error.NONE;
         }

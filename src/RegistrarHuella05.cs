@@ -394,7 +394,7 @@ namespace TalsaNix
 
         public string createRegisterFingerprint()
         {
-            string message = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><SOAP-ENV:Envelope xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:ns1=\"urn:fenbetoWSDL\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:SOAP-ENC=\"http://schemas.xmlsoap.org/soap/encoding/\" SOAP-ENV:encodingStyle=\"http://schemas.xmlsoap.org/soap/encoding/\"><SOAP-ENV:Body><ns1:registerUser><registerUser xsi:type=\"ns1:registerUser\"><USER_ID xsi:type=\"xsd:int\">" + Convert.ToInt32(this._member_id) + "</USER_ID><FINGERPRINT xsi:type=\"xsd:string\">"+_fingerprint1+"</FINGERPRINT><FINGERPRINT2 xsi:type=\"xsd:string\">"+_fingerprint2+"</FINGERPRINT2></registerUser></ns1:registerUser></SOAP-ENV:Body></SOAP-ENV:Envelope>";
+            string message = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><SOAP-ENV:Envelope xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:ns1=\"urn:fenbetoWSDL\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:SOAP-ENC=\"http://schemas.xmlsoap.org/soap/encoding/\" SOAP-ENV:encodingStyle=\"http://schemas.xmlsoap.org/soap/encoding/\"><SOAP-ENV:Body><ns1:registerUser><registerUser xsi:type=\"ns1:registerUser\"><USER_ID xsi:type=\"xsd:int\">" + this._member_id + "</USER_ID><FINGERPRINT xsi:type=\"xsd:string\">"+_fingerprint1+"</FINGERPRINT><FINGERPRINT2 xsi:type=\"xsd:string\">"+_fingerprint2+"</FINGERPRINT2></registerUser></ns1:registerUser></SOAP-ENV:Body></SOAP-ENV:Envelope>";
             return message;
         }
 
